@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SaveRiverMesh : ScriptableObject {
+
+	public static void StoreMesh () {
+
+
+
+	}
+}
