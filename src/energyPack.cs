@@ -196,6 +196,8 @@ public class energyPack : MonoBehaviour {
 				alphaLines[4].PlayReverse();
 				scaleLines[4].PlayReverse();
 			}
+			energyLevel = PlayerPrefs.GetInt ("energyLevel",5);
+			nextLevel = PlayerPrefs.GetInt ("nextLevel", 0);
 			GoogleIABEventListener.energyUpdated = false;
 		}
 	}

@@ -6,7 +6,7 @@ public class tracking : MonoBehaviour
     /// Sends one play report as a GET query. A random seven-digit userID is created once and kept
     /// in PlayerPrefs.
     /// </summary>
-    public static void send(string location, int level, bool incrementNrPlays, int scor, string timeLevel)
+    public static void send(string location, int level = 0, bool incrementNrPlays = false, int scor = 0, string timeLevel = "")
     {
         if (!PlayerPrefs.HasKey("userID"))
         {
