@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using StandIn;
@@ -36,7 +37,7 @@ public static class Program
             case "quit": return false;
             case null: break;
             case "show": Console.Write(Show()); break;
-            case "wait" when words.Length == 2 && float.TryParse(words[1], out var seconds): Engine.Run(seconds, paced); break;
+            case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds): Engine.Run(seconds, paced); break;
             case "click" when words.Length >= 3: Click(words[1], words[2], words.ElementAtOrDefault(3)); break;
             case "type" when words.Length >= 2 && GameObject.Find(words[1])?.GetComponent<UILabel>() is UILabel label:
                 label.text = string.Join(" ", words.Skip(2));

@@ -66,6 +66,8 @@ public class OnlineTests : IDisposable
     public void FriendCodesRefuseOwnInvalidAndEarlyCodes()
     {
         Play.Start("Menu");
+        Play.Do("type CodeInput", "click FriendCodes rewardCode CodeInput", "wait 0.1");
+        Assert.Contains("[exception] FormatException", Play.Log);
         Play.Do("click FriendCodes requestNewCode");
         WaitFor(() => PlayerPrefs.HasKey("lastCode"));
         Redeem(PlayerPrefs.GetInt("lastCode").ToString(), () => true);
@@ -78,7 +80,7 @@ public class OnlineTests : IDisposable
         Play.Do("click FriendCodes requestNewCode");
         Assert.DoesNotContain("CodeSpinner", Play.Screen);
         PlayerPrefs.SetInt("codesUsed", 2);
-        PlayerPrefs.SetInt("lastReward", energyPack.timeStamp() - 23 * 3600 - 60);
+        PlayerPrefs.SetInt("lastReward", energyPack.timeStamp() - 23 * 3600 - 30);
         Play.Reload("Menu");
         Assert.Equal("YOUR CODE: " + PlayerPrefs.GetInt("lastCode"), Text("CodeText"));
         Assert.Equal("REWARDED!", Text("CodeRewards"));
