@@ -54,9 +54,9 @@ public static class Program
     /// <summary>A button: calls the method on the object's script, with the second object's label or object where it takes one.</summary>
     static void Click(string target, string methodName, string argument)
     {
-        var script = GameObject.Find(target)?.GetComponents<MonoBehaviour>().FirstOrDefault(s => Engine.Method(s.GetType(), methodName)?.IsPublic == true);
+        var (script, method) = (GameObject.Find(target)?.GetComponents<MonoBehaviour>() ?? new MonoBehaviour[0])
+            .Select(s => (s, Engine.Method(s.GetType(), methodName))).FirstOrDefault(b => b.Item2?.IsPublic == true);
         if (script == null) { Console.WriteLine("? no button " + target + " " + methodName); return; }
-        var method = Engine.Method(script.GetType(), methodName);
         var parameters = method.GetParameters();
         var other = argument == null ? null : GameObject.Find(argument);
         object[] args = parameters.Length == 0 ? new object[0]

@@ -24,11 +24,9 @@ static class Play
     public static void Level(float rate = 1000, float time = 60, float scoreNeeded = 20, float speedMin = 5, float speedMax = 5, float reduceRepeat = 0)
     {
         Start("Menu");
-        PlayerPrefs.SetInt("notFirstTime", 1);
         (menuButtons._addingNewCarsRate, menuButtons._carsSpeedMin, menuButtons._carsSpeedMax) = (rate, speedMin, speedMax);
         (menuButtons._reduceRepeat, menuButtons._levelTime, menuButtons._scoreNeeded, menuButtons.levelChoosed) = (reduceRepeat, time, scoreNeeded, 0);
-        Engine.Load("Level1");
-        Engine.Run(0.1f);
+        Reload("Level1", ("notFirstTime", 1));
     }
 
     public static void Do(params string[] commands)
