@@ -81,7 +81,7 @@ public class helps : MonoBehaviour {
 				trafficController.canAdd=true;
 				GameObject.Find("Failed").GetComponent<TweenScale>().PlayReverse();
 				GameObject.Find("BlackSprite").GetComponent<TweenScale>().PlayReverse();
-				GameObject.Find("Failed").GetComponent<AudioSource>().enabled=false;
+				GameObject.Find("Failed").GetComponent<AudioSource>().Stop();
 				GameObject.Find("_Main Camera2").GetComponent<AudioSource>().Play();
 				Invoke("helpCrashed",0.6f);
 				GameAnalytics.NewDesignEvent("HELP-Crashed",menuButtons.levelChoosed+1);

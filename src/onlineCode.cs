@@ -23,7 +23,7 @@ public class onlineCode : MonoBehaviour {
 			}
 			warningLabel.GetComponent<TweenAlpha>().Toggle();
 		}
-		else if (PlayerPrefs.GetInt ("lastCode") == int.Parse (label.text)) {
+		else if (int.TryParse (label.text, out int code) && PlayerPrefs.GetInt ("lastCode") == code) {
 			warningLabel.GetComponent<UILabel>().text="You cannot use your own code.";
 			warningLabel.GetComponent<TweenAlpha>().Toggle();
 			GameAnalytics.NewDesignEvent("[OnlineCode] You cannot use your own code.");
@@ -91,14 +91,14 @@ public class onlineCode : MonoBehaviour {
 					GoogleIABEventListener.energyUpdated=true;
 					PlayerPrefs.SetInt ("lastReward", energyPack.timeStamp ());
 				}
-				isDone=false;
-				rewardURL=null;
 			}
 			else {
 				warningLabel.GetComponent<UILabel>().text="This code is invalid or expired!";
 				warningLabel.GetComponent<TweenAlpha>().Toggle();
 				GameAnalytics.NewDesignEvent("[OnlineCode] This code is invalid or expired!");
 			}
+			isDone=false;
+			rewardURL=null;
 		}
 		if (requestURL != null && requestURL.isDone && !isDone) {
 			isDone=true;
@@ -107,11 +107,10 @@ public class onlineCode : MonoBehaviour {
 				textLabel.GetComponent<UILabel>().text="Connexion error!";
 				GameAnalytics.NewDesignEvent("[OnlineCode] Connexion error! (maybe no internet)");
 			}
-			else if(requestURL.text.Substring(0,4).Equals("CODE")){
+			else if(requestURL.text.Length >= 13 && requestURL.text.Substring(0,4).Equals("CODE")){
 				textLabel.GetComponent<UILabel>().text="YOUR CODE: "+requestURL.text.Substring(6,7);
 				PlayerPrefs.SetInt("lastCode",int.Parse(requestURL.text.Substring(6,7)));
 				PlayerPrefs.SetInt("lastRequest",energyPack.timeStamp());
-				requestURL=null;
 			}
 			else {
 				textLabel.GetComponent<UILabel>().text="SERVER ERROR!";
@@ -119,6 +118,8 @@ public class onlineCode : MonoBehaviour {
 			}
 			loadingSpinner.SetActive(false);
 			textLabel.SetActive(true);
+			isDone=false;
+			requestURL=null;
 		}
 	}
 }

@@ -17,7 +17,8 @@ public class OnlineTests : IDisposable
         return started;
     }
 
-    public OnlineTests() => Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+    public OnlineTests() => ServerUp();
+    static void ServerUp() => Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
     public void Dispose() => Environment.SetEnvironmentVariable("http_proxy", null);
 
     static string Text(string name) => StandIn.Engine.Objects.First(o => o.name == name).GetComponent<UILabel>().text;
@@ -66,8 +67,8 @@ public class OnlineTests : IDisposable
     public void FriendCodesRefuseOwnInvalidAndEarlyCodes()
     {
         Play.Start("Menu");
-        Play.Do("type CodeInput", "click FriendCodes rewardCode CodeInput", "wait 0.1");
-        Assert.Contains("[exception] FormatException", Play.Log);
+        Redeem("", () => Text("CodeWarning") == "This code is invalid or expired!");
+        Assert.Equal("This code is invalid or expired!", Text("CodeWarning"));
         Play.Do("click FriendCodes requestNewCode");
         WaitFor(() => PlayerPrefs.HasKey("lastCode"));
         Redeem(PlayerPrefs.GetInt("lastCode").ToString(), () => true);
@@ -96,16 +97,25 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void WithTheServerDownAPlayerSeesAConnectionError()
+    public void WithTheServerDownAPlayerSeesAConnectionErrorAndCanTryAgain()
     {
         Play.Start("Menu");
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:1");
         Play.Do("click FriendCodes requestNewCode");
         WaitFor(() => Text("CodeText") == "Connexion error!");
         Assert.Equal("Connexion error!", Text("CodeText"));
+        ServerUp();
+        Redeem(FriendCode(), () => Text("CodeRewards") == "Rewards: 1/2");
+        Assert.Equal("Rewards: 1/2", Text("CodeRewards"));
+
         Play.Start("Menu");
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:1");
         Redeem("1234567", () => Text("CodeRewards") == "Connexion error!");
         Assert.Equal("Connexion error!", Text("CodeRewards"));
+        ServerUp();
+        Play.Do("click FriendCodes requestNewCode");
+        WaitFor(() => Text("CodeText").StartsWith("YOUR CODE: "));
+        Assert.DoesNotContain("CodeSpinner", Play.Screen);
     }
 
     [Fact]
