@@ -30,7 +30,6 @@ public class onlineCode : MonoBehaviour {
 		}
 		else {
 			rewardURL=new WWW("http://games-server.example/GamesServer/trafficmadness.php?requestValider="+WWW.EscapeURL(label.text));
-			isDone=false;
 		}
 	}
 
@@ -62,7 +61,6 @@ public class onlineCode : MonoBehaviour {
 	public void requestNewCode(){
 		if (PlayerPrefs.GetInt ("lastRequest", 0) + 24 * 60 * 60 < energyPack.timeStamp ()) {
 			requestURL=new WWW("http://games-server.example/GamesServer/trafficmadness.php?requestCode=new&deviceModel="+SystemInfo.deviceModel.Replace(" ","_")+"&deviceOS="+SystemInfo.operatingSystem.Replace(" ","_"));
-			isDone=false;
 			loadingSpinner.SetActive(true);
 			textLabel.SetActive(false);
 		}
