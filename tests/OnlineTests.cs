@@ -23,10 +23,12 @@ public class OnlineTests : IDisposable
 
     static string Text(string name) => StandIn.Engine.Objects.First(o => o.name == name).GetComponent<UILabel>().text;
 
-    /// <summary>Plays on until the condition holds, the server's answer having had time to come.</summary>
+    /// <summary>Plays on until the condition holds, or for as long as a request may take (WWW's 10-second timeout).
+    /// The first request of a run can take seconds.</summary>
     static void WaitFor(Func<bool> condition)
     {
-        for (int i = 0; i < 100 && !condition(); i++)
+        var until = DateTime.UtcNow.AddSeconds(10);
+        while (!condition() && DateTime.UtcNow < until)
         {
             Thread.Sleep(20);
             Play.Do("wait 0.1");
