@@ -30,6 +30,6 @@ public class tracking : MonoBehaviour
             "&deviceModel=" + SystemInfo.deviceModel.Replace(" ", "_") +
             "&deviceOS=" + SystemInfo.operatingSystem.Replace(" ", "_");
 
-        WWW web = new WWW(urlToGo);
+        new WWW(urlToGo);
     }
 }
