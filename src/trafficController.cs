@@ -21,11 +21,11 @@ public class trafficController : MonoBehaviour
 
         if (menuButtons._reduceRepeat > 0)
         {
-            // Without a positive _reduceRepeat, rate shrinks every 7 seconds.
             InvokeRepeating("reduceRate", menuButtons._reduceRepeat, menuButtons._reduceRepeat);
         }
         else
         {
+            // Without a positive _reduceRepeat, rate shrinks every 7 seconds.
             InvokeRepeating("reduceRate", 7, 7);
         }
     }
