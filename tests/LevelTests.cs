@@ -9,7 +9,7 @@ public class LevelTests
     static string Time => GameObject.Find("LabelTime").GetComponent<UILabel>().text;
 
     [Fact]
-    public void J8_TheFirstLevelEverPausesOnTheTutorial()
+    public void TheFirstLevelEverPausesOnTheTutorial()
     {
         Play.Start("Menu");
         Play.Do("click Menu Play", "click Level1 openLevel", "wait 1.1", "wait 3");
@@ -30,7 +30,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J9_SpawnersTakeTurnsAndTheFirstCarComesAfter20To40PercentOfTheRate()
+    public void SpawnersTakeTurnsAndTheFirstCarComesAfter20To40PercentOfTheRate()
     {
         Play.Level(rate: 10);
         Play.Do("wait 1.9");
@@ -71,7 +71,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J10_CarsDriveScoreOnceWhenTappedAndLeaveAtTheDeadzone()
+    public void CarsDriveScoreOnceWhenTappedAndLeaveAtTheDeadzone()
     {
         Play.Level(speedMin: 4, speedMax: 6);
         var car = Play.Car(0, -40);
@@ -93,7 +93,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J10_CarsThatMeetCrashAndEndThePlay()
+    public void CarsThatMeetCrashAndEndThePlay()
     {
         Play.Level();
         var car = Play.Car(0, -5);
@@ -119,7 +119,7 @@ public class LevelTests
     [InlineData(20, 3, "3 Stars")]
     [InlineData(15, 2, "2 Stars")]
     [InlineData(12, 1, "1 Stars")]
-    public void J11_TheLevelEndsWithStarsForItsShareOfTheScoreNeeded(int points, int stars, string evt)
+    public void TheLevelEndsWithStarsForItsShareOfTheScoreNeeded(int points, int stars, string evt)
     {
         Play.Level(time: 2, scoreNeeded: 20);
         Assert.Equal("0:02", Time);
@@ -134,7 +134,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J11_TapsScoreOneTwoThreeAndALowScoreFails()
+    public void TapsScoreOneTwoThreeAndALowScoreFails()
     {
         Play.Level(time: 75, scoreNeeded: 20);
         Assert.Equal("1:15", Time);
@@ -160,7 +160,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J12_AHelpAfterACrashClearsTheRoadsAndResumes()
+    public void AHelpAfterACrashClearsTheRoadsAndResumes()
     {
         Play.Level();
         Assert.Equal("2", Play.Script<UILabel>("HelpsNumber").text);
@@ -192,7 +192,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J12_AFreeHelpForAVideoOnceInTheCooldown()
+    public void AFreeHelpForAVideoOnceInTheCooldown()
     {
         Play.Start();
         Play.Reload("Level1", ("notFirstTime", 1));
@@ -207,7 +207,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J13_LevelEndButtonsOpenTheNextOrSameLevelOrTheMenu()
+    public void LevelEndButtonsOpenTheNextOrSameLevelOrTheMenu()
     {
         Play.Start("Menu");
         PlayerPrefs.SetInt("notFirstTime", 1);

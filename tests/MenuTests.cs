@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void J1_BootSetsUpAdsAndSignInThenLoadsTheMenu()
+    public void BootSetsUpAdsAndSignInThenLoadsTheMenu()
     {
         Play.Start();
         foreach (var line in new[] { "[adbuddiz] publisher key set", "[adbuddiz] ads cached", "[unity ads] initialised", "[play games] activated", "[play games] player signed in" })
@@ -18,7 +18,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_TheFirstOpenIsCountedAndComingBackGoesToLevelSelect()
+    public void TheFirstOpenIsCountedAndComingBackGoesToLevelSelect()
     {
         Play.Start("Menu");
         Assert.Equal(1, PlayerPrefs.GetInt("nrOfOpens"));
@@ -32,7 +32,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_PlayTweensTheFirstScreenAwayAndLevelSelectIn()
+    public void PlayTweensTheFirstScreenAwayAndLevelSelectIn()
     {
         Play.Start("Menu");
         Assert.Contains("FirstScreen", Play.Screen);
@@ -45,7 +45,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_LevelSelectShowsStarsAndLocks()
+    public void LevelSelectShowsStarsAndLocks()
     {
         Play.Start("Menu");
         PlayerPrefsX.SetBoolArray("levels", new bool[100]);
@@ -61,7 +61,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_OpeningALevelSpendsEnergyAndLoadsItASecondLater()
+    public void OpeningALevelSpendsEnergyAndLoadsItASecondLater()
     {
         Play.Start("Menu");
         Play.Do("click Menu Play", "click Level1 openLevel", "wait 0.5");
@@ -78,7 +78,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J6_EnergyLinesWaitingLabelAndRefill()
+    public void EnergyLinesWaitingLabelAndRefill()
     {
         Play.Start("Menu");
         Play.Reload("Menu", ("energyLevel", 3), ("nextLevel", energyPack.timeStamp() + 100));
@@ -108,7 +108,7 @@ public class MenuTests
     static string[] Lines() => Play.Screen.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Energy")).ToArray();
 
     [Fact]
-    public void J7_AReadyVideoGivesEnergyOnceInTheCooldown()
+    public void AReadyVideoGivesEnergyOnceInTheCooldown()
     {
         Play.Start();
         Play.Reload("Menu", ("energyLevel", 3), ("nextLevel", energyPack.timeStamp() + 300));
@@ -123,7 +123,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_WithoutAReadyVideoTheOtherNetworkRewardsOrFails()
+    public void WithoutAReadyVideoTheOtherNetworkRewardsOrFails()
     {
         Play.Start("Menu");
         Play.Reload("Menu", ("energyLevel", 3), ("nextLevel", energyPack.timeStamp() + 300));
@@ -143,7 +143,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J14_LeaderboardSignsInFirstThenShows()
+    public void LeaderboardSignsInFirstThenShows()
     {
         Play.Start("Menu");
         Play.Do("click Menu openLeaderboard");
@@ -160,7 +160,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J15_ShareOpensTheSharerWithTheStoreLink()
+    public void ShareOpensTheSharerWithTheStoreLink()
     {
         Play.Start("Menu");
         Play.Do("click Menu shareOnFacebook");
@@ -168,7 +168,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J18_TheDesignButtonSendsItsName()
+    public void TheDesignButtonSendsItsName()
     {
         Play.Start("Menu");
         Play.Do("click Menu Play", "wait 1", "click RateButton sendCustomDesign RateButton");
@@ -176,7 +176,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J19_WindmillTurnsAndCameraSwings()
+    public void WindmillTurnsAndCameraSwings()
     {
         Play.Start("Menu");
         var wheel = GameObject.Find("WindmillWheel").transform;

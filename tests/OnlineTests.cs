@@ -46,7 +46,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void J16_ACodeIsMadeAndTwoFriendCodesGiveFullEnergy()
+    public void ACodeIsMadeAndTwoFriendCodesGiveFullEnergy()
     {
         Play.Start("Menu");
         Play.Reload("Menu", ("energyLevel", 3), ("nextLevel", energyPack.timeStamp() + 300));
@@ -121,7 +121,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void J17_PlayReportsReachTheServerWithTheirFields()
+    public void PlayReportsReachTheServerWithTheirFields()
     {
         Play.Level(time: 1);
         var userID = PlayerPrefs.GetInt("userID").ToString();

@@ -6,7 +6,7 @@ using Xunit;
 public class TrackingTests
 {
     [Fact]
-    public void J17_CountedPlaysAddToNrPlaysAndTheUserIdIsKept()
+    public void CountedPlaysAddToNrPlaysAndTheUserIdIsKept()
     {
         StandIn.Engine.Reset();
         tracking.send("OpenNO:1");
